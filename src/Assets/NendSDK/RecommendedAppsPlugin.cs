@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public static class RecommendedAppsPlugin {
+	
+	const string gamefeat_iPhone_id = "YOUR_GAMEFEAT_IPHONE_ID";
+	
+	public static void show()
+	{
+		
+		AndroidJavaClass Gamefeat_push = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
+		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject context = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
+		Gamefeat_push.CallStatic("show", context);
+		
+	}
+}
