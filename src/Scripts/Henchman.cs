@@ -173,5 +173,6 @@ public class Henchman : Character {
 
 		sprite.spriteName = defaultSpriteName;
 		disable = false;
+		followFlg = false;
 	}
 }

@@ -302,7 +302,7 @@ public class Player : Character {
 	}
 
 	public void GetSe(){
-
+		gameObject.audio.PlayOneShot(audioClip[1]);
 
 	}
 }
