@@ -8,7 +8,7 @@ public class UISprite : MonoBehaviour {
 
 public class UIAtlas {
 	public class Sprite {
-		public Rect outer = new Rect(0f, 0f, 100f, 100f);
+		public Rect outer = new Rect { width = 100f, height = 100f };
 	}
 
 	public Sprite GetSprite(string name) { return new Sprite(); }

@@ -1,4 +1,5 @@
-// Stand-in for iTween: MoveTo and RotateTo move or turn their object evenly over "time", frame by frame, then send "oncomplete".
+// Stand-in for iTween: MoveTo (in local space, as the game asks) and RotateTo move or turn their object evenly
+// over "time", frame by frame, then send "oncomplete".
 using System;
 using System.Collections;
 using UnityEngine;
@@ -19,8 +20,7 @@ public class iTween : MonoBehaviour {
 
 	public static void MoveTo(GameObject target, Hashtable args) {
 		Transform t = target.transform;
-		if (args.ContainsKey("islocal") && (bool)args["islocal"]) Launch(target, args, t.localPosition, (Vector3)args["position"], v => t.localPosition = v);
-		else Launch(target, args, t.position, (Vector3)args["position"], v => t.position = v);
+		Launch(target, args, t.localPosition, (Vector3)args["position"], v => t.localPosition = v);
 	}
 
 	public static void RotateTo(GameObject target, Hashtable args) {
