@@ -42,7 +42,7 @@ public class iTween : MonoBehaviour {
 		float k = Math.Min(1f, elapsed / Convert.ToSingle(args["time"]));
 		apply(from + (to - from) * k);
 		if (k < 1f) return;
-		Stop(gameObject);
+		gameObject.components.Remove(this);
 		if (args.ContainsKey("oncomplete")) gameObject.SendMessage((string)args["oncomplete"]);
 	}
 
