@@ -20,6 +20,7 @@ public class GameTests {
 		output.GetStringBuilder().Clear();
 		DataManager.GetInstance().SetHiscore(hiScore);
 		DataManager.GetInstance().SetCharacterCount(0);
+		Application.platform = RuntimePlatform.Android;
 		Host.Load();
 	}
 
@@ -225,6 +226,13 @@ public class GameTests {
 		Assert.Equal(1, DataManager.GetInstance().GetCharacterCount());
 		Assert.Equal(1, Count("sendScore(com.unity3d.player.UnityPlayer.currentActivity, YOUR_GAME_MODE_ID, " + total + ")"));
 		Assert.Equal(1, Count("AidController.OnDemand"));
+	}
+
+	[Fact]
+	public void ResultSavesTheRecordOffAndroid() {
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Run("click Root OnGameStart", "touch Enemy", "wait 0.6");
+		Assert.Equal(Score.total, DataManager.GetInstance().GetHiscore());
 	}
 
 	[Fact]

@@ -8,6 +8,7 @@ public static class RankingPlugin {
 	
 	public static void show()
 	{
+		if (Application.platform != RuntimePlatform.Android) return;
 		
 		AndroidJavaClass GameFeatClass = new AndroidJavaClass("com.gogame.gamefeatscoreboardplugin.ScoreBoardAppPlugin");
 		AndroidJavaClass UnityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -17,6 +18,7 @@ public static class RankingPlugin {
 	}
 	
 	public static void sendScore (float score){
+		if (Application.platform != RuntimePlatform.Android) return;
 		AndroidJavaClass scoreBoardClass = new AndroidJavaClass("com.gogame.gamefeatscoreboardplugin.ScoreBoardAppPlugin");
 		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject context = unityClass.GetStatic<AndroidJavaObject>("currentActivity");

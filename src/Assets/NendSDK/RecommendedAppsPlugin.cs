@@ -6,6 +6,7 @@ public static class RecommendedAppsPlugin {
 	
 	public static void show()
 	{
+		if (Application.platform != RuntimePlatform.Android) return;
 		
 		AndroidJavaClass Gamefeat_push = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
 		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
