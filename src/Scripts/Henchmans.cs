@@ -22,11 +22,9 @@ public class Henchmans : MonoBehaviour {
 		if (this.transform.childCount > 0) {		
 			int len = this.transform.childCount;
 			for (int i = len; i > 0; i--) {
-				Transform child;
-				child = this.transform.GetChild( i - 1 );
+				Transform child = this.transform.GetChild( i - 1 );
 				
-				GameObject childObj = child.gameObject;
-				Henchman henchman = childObj.gameObject.GetComponent <Henchman>();
+				Henchman henchman = child.GetComponent <Henchman>();
 				if( henchman.status == Henchman.HENCHMAN_STATUS.FOLLOWING ){
 					child.SendMessage ("HenchmanTumble");
 					break;
@@ -44,7 +42,7 @@ public class Henchmans : MonoBehaviour {
 	void BonusStart(){
 		for( int i=0; i<4;  i++ ){
 			GameObject childObj = this.gameObject.transform.GetChild( i ).gameObject;
-			Henchman henchman = childObj.gameObject.GetComponent <Henchman>();
+			Henchman henchman = childObj.GetComponent <Henchman>();
 			if( henchman.status == Henchman.HENCHMAN_STATUS.FOLLOWING ){
 				childObj.active = false;
 			}
