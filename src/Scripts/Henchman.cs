@@ -149,8 +149,7 @@ public class Henchman : Character {
 		spriteAnimation.enabled = false;
 		sprite.spriteName = rotateSpriteFrameName;
 		
-		Vector3 velocity = new Vector3(0, 2, 0);
-		this.rigidbody.velocity = velocity;	
+		this.rigidbody.velocity = new Vector3(0, 2, 0);
 	}
 
 	//画面外へ
