@@ -210,10 +210,10 @@ public class Player : Character {
 	//おっさんの当たり
 	private void onItemCatCollisionEnter(GameObject hitObj){
 		
-		ItemCat ItemCat = hitObj.GetComponent<ItemCat>();
+		ItemCat itemCat = hitObj.GetComponent<ItemCat>();
 		
-		if( !ItemCat.hitFlg ){
-			ItemCat.hitFlg = true;
+		if( !itemCat.hitFlg ){
+			itemCat.hitFlg = true;
 			
 			if( jumpCount != 0){
 				//ジャンプ中にアタリ判定が発生するとボーナスステージに移行
@@ -222,7 +222,7 @@ public class Player : Character {
 					invincibleFlg = true;
 					jumpCount = 2;	//ジャンプまでできないよう強制的にジャンプ数を2回使用
 					playController.SendMessage ("BonusStandby");
-					ItemCat.SendMessage ("setThrowUpTexture");
+					itemCat.SendMessage ("setThrowUpTexture");
 					
 					StartCoroutine(itweenJump());
 				}
