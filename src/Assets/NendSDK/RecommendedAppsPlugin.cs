@@ -8,10 +8,10 @@ public static class RecommendedAppsPlugin {
 	{
 		if (Application.platform != RuntimePlatform.Android) return;
 		
-		AndroidJavaClass Gamefeat_push = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
+		AndroidJavaClass GameFeatClass = new AndroidJavaClass("jp.basicinc.gamefeat.android.sdk.controller.GameFeatAppController");
 		AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject context = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
-		Gamefeat_push.CallStatic("show", context);
+		GameFeatClass.CallStatic("show", context);
 		
 	}
 }
