@@ -40,7 +40,7 @@ public static class Host {
 		CharaSelect charaSelect = select.AddComponent<CharaSelect>();
 		charaSelect.unlockScore = unlockScore;
 		charaSelect.charaSprite = new BoxCollider[5];
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < charaSelect.charaSprite.Length; i++) {
 			charaSelect.charaSprite[i] = Obj("Chara" + i, select).AddComponent<BoxCollider>();
 			charaSelect.charaSprite[i].enabled = false;
 		}
